@@ -1,0 +1,52 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Timers;
+using System.Windows.Forms;
+
+namespace PribeTro
+{
+    public partial class MyForm : System.Windows.Forms.Form
+    {        
+        private const int WM_SETCURSOR = 0x0020;
+        [DllImport("user32")]
+        static extern IntPtr SetCursor(IntPtr hCursor);
+        [DllImport("user32")]
+        static extern IntPtr LoadCursorFromFile(String lpFileName);
+        protected override void WndProc(ref System.Windows.Forms.Message m)
+        {
+            switch (m.Msg)
+            {
+                case WM_SETCURSOR:
+                    // While the shared busy flag is set, every cursor request over this form gets
+                    // the busy cursor; otherwise the arrow. Returning skips base processing so
+                    // Windows does not reset the cursor.
+                    if (Zalnolix.bCursor)
+                    {
+                        IntPtr wait;
+                        // The cursor file is loaded by relative path, so it is looked up in the
+                        // current working directory each time the message arrives.
+                        wait = LoadCursorFromFile("busy_m.cur");
+                        SetCursor(wait);
+                        return;
+                    }
+                    else
+                    {
+                        IntPtr normal;
+                        normal = LoadCursorFromFile("arrow_m.cur");
+                        SetCursor(normal);
+                        return;
+                    }
+                default:
+                    break;
+            }             
+            base.WndProc(ref m);
+
+        }
+        /// <summary>
+        /// Base for instrument forms that need the busy cursor handled in WndProc.
+        /// </summary>
+        public MyForm()
+        {
+        }
+    }
+}
