@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Linq;
 using System.Text;
 using System.IO;
-using Framework.Base;
 using Framework.Controls;
 using Mdb2RinexConvLib;
 using System.Threading;

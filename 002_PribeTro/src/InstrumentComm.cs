@@ -10,6 +10,16 @@ namespace PribeTro
     public class InstrumentComm
     {
         /// <summary>
+        /// Drive numbers sent to the receiver: internal memory, system memory and the SD card.
+        /// </summary>
+        public enum emDriverType { eDT_Internal = 0, eDT_XYZMem = 2, eDT_SD = 4 }
+
+        /// <summary>
+        /// Message colours of the panels' lists.
+        /// </summary>
+        public enum emMSGColor { Green, Red }
+
+        /// <summary>
         /// Static, so handlers attached through any instance receive notifications raised by every
         /// instance.
         /// </summary>

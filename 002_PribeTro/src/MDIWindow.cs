@@ -14,6 +14,21 @@ namespace PribeTro
     public delegate void FormExchangeDataeventhandler(object sender, FormExchangeDataeventargs e);
 
     /// <summary>
+    /// A message passed between forms: sInfo is its text, iStatus its status (0 success, 1 error).
+    /// </summary>
+    public class FormExchangeDataeventargs : System.EventArgs
+    {
+        public string sInfo;
+        public int iStatus;
+
+        public FormExchangeDataeventargs(string sInfo, int iStatus)
+        {
+            this.sInfo = sInfo;
+            this.iStatus = iStatus;
+        }
+    }
+
+    /// <summary>
     /// Members start at 1, so a zero or default value of this enum matches no named satellite
     /// system.
     /// </summary>

@@ -49,4 +49,11 @@ namespace PribeTro
         {
         }
     }
+
+    /// <summary>
+    /// Button of the main window's panel.
+    /// </summary>
+    public class MyButton : System.Windows.Forms.Button
+    {
+    }
 }

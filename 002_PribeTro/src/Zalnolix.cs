@@ -10,6 +10,11 @@ namespace PribeTro
 {
     public partial class Zalnolix : Form
     {
+        /// <summary>
+        /// Message types of AddListbox; Error shows the message red.
+        /// </summary>
+        public enum emMSGType { Error = 1 }
+
         InstrumentComm InstruComm = new InstrumentComm();
         public static bool bReboot = true;   //记录GPS是否正常启动
         public static bool bComma = false; //true:小数点表示法为","; false:小数点表示法为“.”  默认为false

@@ -1,0 +1,6 @@
+// PLACEHOLDER until the Connect dialog issue.
+using System.Windows.Forms;
+namespace PribeTro
+{
+    public class Connect : Form { }
+}
