@@ -93,9 +93,10 @@ namespace PribeTro
         private void UpdateForm()
         {
             Int32 iLen;
-            // Keeps the text after the last backslash, for example "C:\keys\L_123.key" becomes
-            // "L_123.key". With no backslash, the whole path is kept.
-            iLen = strPathName.LastIndexOf("\\");
+            // Keeps the text after the last directory separator, for example "C:\keys\L_123.key"
+            // becomes "L_123.key" ("/home/keys/L_123.key" under Mono on Linux). With no separator,
+            // the whole path is kept.
+            iLen = strPathName.LastIndexOf(Path.DirectorySeparatorChar);
             strFileName = strPathName.Substring(iLen + 1, strPathName.Length - iLen - 1);
             if (!bGetDeviceSN)
             {
