@@ -256,7 +256,8 @@ namespace PribeTro
 
             try
             {
-                DirectoryInfo cnDirectory = new DirectoryInfo(tnSubNode.FullPath);
+                // Under Mono the root "/" joined to a folder by the tree's backslash separator is taken for a UNC path.
+                DirectoryInfo cnDirectory = new DirectoryInfo(tnSubNode.FullPath.Replace("/\\", "/"));
                 DirectoryInfo[] adiSubDirs = cnDirectory.GetDirectories();
 
                 tnSubNode.Nodes.Clear();
@@ -409,7 +410,7 @@ namespace PribeTro
 
         private void treeViewDir_AfterSelect(object sender, TreeViewEventArgs e)
         {
-            textBoxSavePath.Text = e.Node.FullPath;
+            textBoxSavePath.Text = e.Node.FullPath.Replace("/\\", "/");
         }
 
         private void ConvertToRinex(string strSrc, string strDes)

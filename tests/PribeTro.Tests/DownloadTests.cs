@@ -35,6 +35,18 @@ namespace PribeTro.Tests
             rig.Call(panel, "t_loop_Tick", null, EventArgs.Empty);
         }
 
+        /// <summary>Opens the local tree down to dir and picks it, as expanding and clicking its nodes does.</summary>
+        private void Pick(string dir)
+        {
+            TreeNode node = rig.Ui(() => Rig.Field<TreeView>(panel, "treeViewDir").Nodes.Cast<TreeNode>().First(n => n.Text == "/"));
+            foreach (string part in dir.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                rig.Call(panel, "treeViewDir_AfterExpand", null, new TreeViewEventArgs(node));
+                node = rig.Ui(() => node.Nodes.Cast<TreeNode>().First(n => n.Text == part));
+            }
+            rig.Call(panel, "treeViewDir_AfterSelect", null, new TreeViewEventArgs(node));
+        }
+
         private List<string[]> Rows()
         {
             return rig.Ui(() => Rig.Field<ListView>(panel, "listView1").Items.Cast<ListViewItem>()
@@ -84,7 +96,7 @@ namespace PribeTro.Tests
             Rig.Until(() => rig.Ui(() => texts.LastOrDefault()) == "0%", 3000, "the bar back at 0%");
 
             string rinex = TempDir();
-            rig.Ui(() => Rig.Field<TextBox>(panel, "textBoxSavePath").Text = rinex);
+            Pick(rinex);
             from = rig.Messages().Count;
             Menu("saveAsRinexToolStripMenuItem_Click", "20240517_1200.mdb");
             rig.WaitMessage(Resources.msgConvertToRinexSuccess, from);
