@@ -46,11 +46,11 @@ namespace Mdb2RinexConvLib
                 string name = Path.GetFileNameWithoutExtension(source.Replace('\\', '/')) + "." + now.ToString("yy") + "o";
                 StringBuilder header = new StringBuilder();
                 HeaderLine(header, "     2.11           OBSERVATION DATA    M (MIXED)", "RINEX VERSION / TYPE");
-                HeaderLine(header, Columns("PribeTro " + ProgramVersion, RunBy, now.ToString("yyyyMMdd HHmmss") + " UTC"), "PGM / RUN BY / DATE");
+                HeaderLine(header, Columns("Mdb2RinexConv " + ProgramVersion, RunBy, now.ToString("yyyyMMdd HHmmss") + " UTC"), "PGM / RUN BY / DATE");
                 HeaderLine(header, "Source: " + Path.GetFileName(source.Replace('\\', '/')), "COMMENT");
                 HeaderLine(header, Path.GetFileNameWithoutExtension(source.Replace('\\', '/')), "MARKER NAME");
                 HeaderLine(header, Columns(Observer, AgencyName, ""), "OBSERVER / AGENCY");
-                HeaderLine(header, Columns("", ReceiverName, ProgramVersion), "REC # / TYPE / VERS");
+                HeaderLine(header, Columns("", ReceiverName, ""), "REC # / TYPE / VERS");
                 HeaderLine(header, Columns(AntennaSerialNumber, AntennaName, ""), "ANT # / TYPE");
                 HeaderLine(header, "", "END OF HEADER");
                 File.WriteAllText(Path.Combine(targetFolder.Replace('\\', '/'), name), header.ToString());
