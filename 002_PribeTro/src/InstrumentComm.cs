@@ -1759,7 +1759,9 @@ namespace PribeTro
 
             //Wait here for a few seconds
             System.Threading.Thread.Sleep(2000);
-            strRes = serialPort.ReadExisting();
+            // Nothing need come after the image, and Mono's ReadExisting throws after ReadTimeout
+            // when nothing is waiting, where .NET returns "".
+            strRes = serialPort.BytesToRead > 0 ? serialPort.ReadExisting() : "";
             sw.WriteLine(strRes);
 
             //Commit the data (send it to flash pile)
