@@ -73,8 +73,7 @@ namespace ReceiverStandIn
             {
                 case Mode.Idle: // stray CR and LF between frames are skipped
                     if (b == '\r' || b == '\n' || b == 0) return;
-                    if (b == 0x1B) radio.Escape();
-                    else if (b == '$') StartFrame();
+                    if (b == '$') StartFrame();
                     else { atLine.Clear(); mode = Mode.AtLine; AtByte(b); }
                     return;
                 case Mode.Frame:
@@ -118,7 +117,6 @@ namespace ReceiverStandIn
         static void AtByte(byte b)
         {
             if (b == '$') { Log("# radio line \"" + Escape(atLine.ToString()) + "\" cut by a frame"); StartFrame(); return; }
-            if (b == 0x1B) { mode = Mode.Idle; radio.Escape(); return; }
             if (b == '\r' || b == '\n') { mode = Mode.Idle; radio.Line(atLine.ToString()); return; }
             atLine.Append((char)b);
             // "+++" comes with no line end.

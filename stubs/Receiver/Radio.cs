@@ -12,8 +12,6 @@ namespace ReceiverStandIn
         readonly State s;
         readonly MemoryStream image = new MemoryStream();
         byte[] loadedImage;
-        int step = -1; // channel programming (ATP0=): 0 number, 1 frequency, 2 bandwidth, 3 direction
-        Channel entry;
 
         /// <summary>True between AT&amp;U1 and the "AT&amp;U2\r" that ends the firmware image.</summary>
         public bool CollectingImage;
@@ -26,20 +24,10 @@ namespace ReceiverStandIn
             if (Program.Take(text)) Program.Send("OK\r\n");
         }
 
-        /// <summary>ESC ends channel programming.</summary>
-        public void Escape()
-        {
-            if (!Program.Take("<ESC>") || step < 0) return;
-            step = -1;
-            Program.Send("\r\nOK\r\n");
-        }
-
         public void Line(string line)
         {
             if (!Program.Take(line)) return;
-            lock (s)
-                if (step >= 0) Programme(line.Replace("deal%er", "").Trim()); // the password comes first
-                else Command(line.Trim());
+            lock (s) Command(line.Trim());
         }
 
         void Command(string cmd)
@@ -64,7 +52,6 @@ namespace ReceiverStandIn
                 Ok(cmd, null);
             }
             else if (u == "ATP0?") Program.Send(ChannelList(cmd));
-            else if (u == "ATP0=") { step = 0; Program.Send(cmd + "\r\nEnter Channel Number: "); }
             else if ((m = Regex.Match(u, @"^ATS(\d{1,6})\?$")).Success)
             {
                 int reg = int.Parse(m.Groups[1].Value), value;
@@ -96,25 +83,6 @@ namespace ReceiverStandIn
             return sb.Append("OK\r\n").ToString();
         }
 
-        /// <summary>The prompt dialogue of ATP0=: number, frequency in Hz, bandwidth 1/2, direction.</summary>
-        void Programme(string value)
-        {
-            int number = 0;
-            long hz = 0;
-            if (step == 0 && (!int.TryParse(value, out number) || number < 1 || number > 16)) Prompt(value, "Invalid channel\r\nEnter Channel Number: ");
-            else if (step == 0) { entry = new Channel { Number = number }; step = 1; Prompt(value, "Enter Frequency (Hz): "); }
-            else if (step == 1 && (!long.TryParse(value, out hz) || hz < 0 || hz >= 1000000000)) Prompt(value, "Invalid frequency\r\nEnter Frequency (Hz): ");
-            else if (step == 1) { entry.Mhz = hz / 1e6; step = 2; Prompt(value, "Enter Bandwidth (1 = 12.5 KHz, 2 = 25 KHz): "); }
-            else if (step == 2) { entry.Bandwidth = value == "2" ? "25" : "12.5"; step = 3; Prompt(value, "Enter Channel Direction: "); }
-            else
-            {
-                entry.Direction = value;
-                s.Channels[entry.Number - 1] = entry;
-                step = 0;
-                Prompt(value, "Enter Channel Number: ");
-            }
-        }
-
         /// <summary>Bytes after AT&amp;U1 up to "AT&amp;U2\r" are the firmware image.</summary>
         public void ImageByte(byte b)
         {
@@ -129,7 +97,5 @@ namespace ReceiverStandIn
         static void Ok(string echo, string value) { Program.Send(echo + "\r\n" + (value != null ? value + "\r\n" : "") + "OK\r\n"); }
 
         static void Error(string echo) { Program.Send(echo + "\r\nERROR\r\n"); }
-
-        static void Prompt(string echo, string prompt) { Program.Send(echo + "\r\n" + prompt); }
     }
 }
