@@ -236,7 +236,7 @@ namespace PribeTro
                 buttonNew.Enabled = true;
                 buttonDelete.Enabled = true;
                 if (comboBoxAntName.Items.Count > 0)
-                    InstruComm.AMG_SetManually(comboBoxAntName.Items[0].ToString());
+                    InstruComm.AMG_SetManually(comboBoxAntName.Items[0].ToString().Replace("(Remote)", ""));
             }
         }
 
