@@ -67,8 +67,10 @@ namespace PribeTro.Tests
             }
             finally
             {
-                rig.Ui(() => info.Visible = false);
+                // Answer first: hiding waits for a link poll that may have caught the silence, so
+                // the next rig.Connected() sees its outcome.
                 rig.Receiver("answer");
+                rig.Ui(() => info.Visible = false);
             }
         }
     }
