@@ -187,6 +187,8 @@ namespace PribeTro
                 // Updatelist runs before strRemoteAnt is updated, so the list is built from the
                 // mode and name read back from the instrument.
                 strRemoteAnt = strAnt;
+                // Reloaded, so that a port saved by File > Connect since this page loaded is kept.
+                xmlFun.LoadFile("Parameters.xml");
                 xmlFun.SetValue(0, "BaseAntenna", strAnt);
                 xmlFun.SaveFile("Parameters.xml");
             }           

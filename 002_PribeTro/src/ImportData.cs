@@ -323,6 +323,8 @@ namespace PribeTro
         private void SavePath()
         {
             strSavePath = textBoxSavePath.Text;
+            // Reloaded, so that a port saved by File > Connect since this page loaded is kept.
+            xmlFun.LoadFile("Parameters.xml");
             xmlFun.SetValue(0, "DownLoadPath", strSavePath);
             xmlFun.SaveFile("Parameters.xml");
         }

@@ -13,7 +13,7 @@ namespace ReceiverStandIn
     {
         const int PageEntries = 20; // 4 + 5 * 20 fields stays under the client's 128
         static readonly string[] NmeaSentences = { "GGA", "GSV", "GSA", "GLL", "GNS", "RMC", "VTG", "ZDA", "GE1", "G9A" };
-        static readonly string[] AcceptedSets = { "DCT", "PFW", "STP", "RTK", "CNF", "LOG", "POB", "POE", "AHT", "PRT", "PPR", "CUT", "CFG" };
+        static readonly string[] AcceptedSets = { "DCT", "PFW", "STP" };
 
         readonly State s;
         List<FileSystemInfo> listing = new List<FileSystemInfo>(); // DIR entries still to send
@@ -59,14 +59,9 @@ namespace ReceiverStandIn
                 case "FMT": Format(a); break;
                 case "LOD": Load(a); break;
                 case "ULF": Ack("ULF", 2); break; // one that could not be framed by its length
-                case "DYN": Reply("DYN", s.Dynamic ? "2" : "1"); break;
-                case "INT": s.Dynamic = Arg(a, 1) == "0"; Ack(cmd, 0); break;
-                case "PUR": Rate(query, a); break;
-                case "DCF": Reply("DCF", Arg(a, 3), "0", "0", "10", "0", "8", "1"); break;
                 case "PWR":
                     if (Arg(a, 1) == "0") { Program.PowerOff(); break; } // power off: no reply
-                    Ack(cmd, 0);
-                    Program.Restart("PWR");
+                    Ack(cmd, 3);
                     break;
                 default: Ack(cmd, !query && AcceptedSets.Contains(cmd) ? 0 : 3); break;
             }
@@ -85,7 +80,6 @@ namespace ReceiverStandIn
                 case "0,21": Reply("INF", "21", "BGS2", "0", "0", "0", "0", "0", s.ModemFirmware, s.Imei); break;
                 case "0,22": Reply("INF", "22", "0", "0", "0", s.Beidou == "1" ? "1" : "0"); break;
                 case "0,19": Reply("INF", "19", "0", "0", "0", s.Galileo == "1" ? "1" : "0"); break;
-                case "2,12": Reply("INF", "12", "0", "0", "0", s.Glonass == "1" ? "1" : "0"); break;
                 case "2,3": // 5 + 2n fields: names at [5], [7], ... each followed by its serial
                     var f = new List<string> { "INF", "2", "3", s.Antennas.Count.ToString(), "0" };
                     foreach (var ant in s.Antennas) { f.Add(ant.Name); f.Add(ant.Serial); }
@@ -104,15 +98,6 @@ namespace ReceiverStandIn
             s.Nmea[a[0]] = port;
             Program.Log("# NMEA " + a[0] + " on port " + port + " (0 = off)");
             Ack(a[0], 0);
-        }
-
-        void Rate(bool query, string[] a)
-        {
-            int index = Int(Arg(a, 1));
-            if (query) Reply("PUR", s.RateIndex.ToString());
-            else if (index < 0) Ack("PUR", 2);
-            else if (index == 150 && s.Rate20 != "1") Ack("PUR", 7); // 20 Hz needs the option
-            else { s.RateIndex = index; Ack("PUR", 0); }
         }
 
         void Dpm(string[] a)

@@ -35,8 +35,6 @@ namespace ReceiverStandIn
         public string SysVersion = "3.12", GnssVersion = "5.20", BootVersion = "1.05";
         public string ModemFirmware = "02.000", Imei = "356938035643809";
         public string BatteryA = "8", BatteryB = "-1";
-        public bool Dynamic;
-        public int RateIndex = 4; // PUR index, 4 = 1 Hz, 150 = 20 Hz
 
         public readonly List<Antenna> Antennas = new List<Antenna>
         {

@@ -61,7 +61,12 @@ namespace PribeTro.Tests
             rig.Ui(() => names.SelectedIndex = 2);
             Assert.Equal("0.1234 0.0567", offsets());
             Assert.Contains("in use LEIAX1202GG)", ReceiverAntennas());
+            // A port saved by File > Connect after this page loaded stays saved.
+            string port = rig.Parameter("SerialCom");
+            rig.SetParameter("SerialCom", "/dev/ttyUSB9");
             rig.Click(ant, "buttonApply_Click");
+            Assert.Equal("/dev/ttyUSB9", rig.Parameter("SerialCom"));
+            rig.SetParameter("SerialCom", port);
             Assert.Equal(new[] { "LEIAX1202GG", "TRM55971.00", "TEST1(Remote)" }, items());
             Assert.Equal("TEST1", rig.Parameter("BaseAntenna"));
             Assert.Contains("in use TEST1)", ReceiverAntennas());

@@ -208,7 +208,8 @@ namespace PribeTro.Tests
         /// </summary>
         public void Connected()
         {
-            if (Zalnolix.bConnectStatus && Ui(() => new InstrumentComm().OpenStatus()))
+            // Read on the UI thread, so that a link poll under way there has settled first.
+            if (Ui(() => Zalnolix.bConnectStatus && new InstrumentComm().OpenStatus()))
                 return;
             Receiver("answer");
             Ui(() =>
@@ -218,7 +219,7 @@ namespace PribeTro.Tests
                 Assert.Equal(0, comm.Init(Port, 115200));
                 comm.CustomNotify("", 0);
             });
-            Until(() => { Call(Main, "t_loop_Tick", null, EventArgs.Empty); return Zalnolix.bConnectStatus; }, 30000, "the link");
+            Until(() => { Call(Main, "t_loop_Tick", null, EventArgs.Empty); return Ui(() => Zalnolix.bConnectStatus); }, 30000, "the link");
         }
     }
 }
