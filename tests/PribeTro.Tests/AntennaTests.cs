@@ -18,11 +18,7 @@ namespace PribeTro.Tests
         /// <summary>The receiver's antenna line of its state: mode, antenna in use and the list.</summary>
         private string ReceiverAntennas()
         {
-            int seen = rig.LogCount;
-            rig.Receiver("state");
-            string line = null;
-            Rig.Until(() => (line = rig.Log(seen).FirstOrDefault(l => l.StartsWith("OK antennas"))) != null, 5000, "the receiver's state");
-            return line;
+            return rig.State("OK antennas");
         }
 
         [Fact]

@@ -78,10 +78,7 @@ namespace PribeTro.Tests
             rig.Click(panel, "buttonApply_Click");
             rig.WaitMessage(Resources.msgSetNMEASuccess, from, 1000);
 
-            int seen = rig.LogCount;
-            rig.Receiver("state");
-            Rig.Until(() => rig.Log(seen).Any(l => l.StartsWith("OK nmea")), 5000, "state");
-            string nmea = rig.Log(seen).First(l => l.StartsWith("OK nmea"));
+            string nmea = rig.State("OK nmea");
             Assert.Equal("OK nmea " + string.Join(" ", sentences.Select((s, i) => s + "=" + i % 4).OrderBy(s => s, StringComparer.Ordinal)), nmea);
             rig.Ui(() => panel.Visible = false);
         }

@@ -17,19 +17,10 @@ namespace PribeTro.Tests
             this.rig = rig;
         }
 
-        private void Tick()
-        {
-            rig.Call(rig.Main, "t_loop_Tick", null, EventArgs.Empty);
-        }
-
         /// <summary>The receiver stand-in's radio registers, from its "state" output.</summary>
         private string RadioState()
         {
-            int seen = rig.LogCount;
-            rig.Receiver("state");
-            string line = null;
-            Rig.Until(() => (line = rig.Log(seen).FirstOrDefault(l => l.StartsWith("OK radio "))) != null, 5000, "state");
-            return line;
+            return rig.State("OK radio ");
         }
 
         [Fact]
@@ -42,10 +33,10 @@ namespace PribeTro.Tests
             {
                 // While the panel reads, the main window's timer shows the wait box; then closes it.
                 Rig.Until(() => Zalnolix.bCursor, 5000, "the read to start");
-                Tick();
+                rig.Tick();
                 Assert.True(CYMessageBox.bshow);
                 rig.WaitMessage(Resources.msgGetAllInfo, from, 30000);
-                Tick();
+                rig.Tick();
                 Assert.False(CYMessageBox.bshow);
 
                 rig.Ui(() =>

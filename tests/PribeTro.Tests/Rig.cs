@@ -176,6 +176,22 @@ namespace PribeTro.Tests
             receiver.StandardInput.Flush();
         }
 
+        /// <summary>The line of the receiver stand-in's "state" output that starts with prefix.</summary>
+        public string State(string prefix)
+        {
+            int seen = LogCount;
+            Receiver("state");
+            string line = null;
+            Until(() => (line = Log(seen).FirstOrDefault(l => l.StartsWith(prefix))) != null, 5000, "the receiver's state");
+            return line;
+        }
+
+        /// <summary>One tick of the main window's link watch.</summary>
+        public void Tick()
+        {
+            Call(Main, "t_loop_Tick", null, EventArgs.Empty);
+        }
+
         public static void Until(Func<bool> condition, int ms, string what)
         {
             var watch = Stopwatch.StartNew();
@@ -219,7 +235,7 @@ namespace PribeTro.Tests
                 Assert.Equal(0, comm.Init(Port, 115200));
                 comm.CustomNotify("", 0);
             });
-            Until(() => { Call(Main, "t_loop_Tick", null, EventArgs.Empty); return Ui(() => Zalnolix.bConnectStatus); }, 30000, "the link");
+            Until(() => { Tick(); return Ui(() => Zalnolix.bConnectStatus); }, 30000, "the link");
         }
     }
 }

@@ -108,11 +108,6 @@ namespace PribeTro.Tests
             return rig.Ui(() => Rig.Field<ToolStripMenuItem>(rig.Main, "connectToolStripMenuItem").Enabled);
         }
 
-        private void Tick()
-        {
-            rig.Call(rig.Main, "t_loop_Tick", null, EventArgs.Empty);
-        }
-
         [Fact]
         public void LinkWatchSeesTheReceiverGoAndComeBack()
         {
@@ -122,14 +117,14 @@ namespace PribeTro.Tests
 
             int from = rig.Messages().Count;
             rig.Receiver("silent");
-            Tick();
+            rig.Tick();
             Assert.Equal(Resources.ConnectInstrumentFailed, rig.WaitMessage(Resources.ConnectInstrumentFailed, from, 1000));
             Assert.False(ButtonsEnabled());
             Assert.True(ConnectEnabled());
 
             from = rig.Messages().Count;
             rig.Receiver("answer");
-            Tick();
+            rig.Tick();
             rig.WaitMessage(Resources.ConnectInstrumentSuccess, from, 1000);
             Assert.True(ButtonsEnabled());
         }
@@ -143,7 +138,7 @@ namespace PribeTro.Tests
             Assert.False(rig.Ui(() => new InstrumentComm().OpenStatus()));
 
             int seen = rig.LogCount;
-            Tick();
+            rig.Tick();
             System.Threading.Thread.Sleep(500);
             Assert.DoesNotContain(rig.Log(seen), l => l.Contains("INF"));
         }
