@@ -40,7 +40,7 @@ namespace PribeTro
         public static void CloseForm()
         {
             if (frmMsg != null)
-                frmMsg.Close();
+                frmMsg.Dispose();
             frmMsg = null;
             bshow = false;
         }

@@ -392,7 +392,10 @@ namespace PribeTro
             {
                 int rtn = InstruComm.DEL_DeletFile(strDownPath+"/"+listView1.SelectedItems[0].SubItems[0].Text);
                 if(rtn == 0)
+                {
+                    objstruFileInfo.RemoveAll(f => f.Name == listView1.SelectedItems[0].SubItems[0].Text);
                     listView1.SelectedItems[0].Remove();
+                }
                 else
                     break;
 

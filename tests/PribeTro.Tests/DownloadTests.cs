@@ -67,6 +67,15 @@ namespace PribeTro.Tests
             rig.Click(panel, handler);
         }
 
+        /// <summary>Waits for the overwrite question, lets the main window's timer tick under it, then answers.</summary>
+        private void Answer(string button)
+        {
+            Form question = null;
+            Rig.Until(() => (question = rig.Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal))) != null, 10000, "the overwrite question");
+            rig.Tick();
+            rig.Ui(() => question.Controls.OfType<Button>().First(b => b.Text == button).PerformClick());
+        }
+
         [Fact]
         public void SavesSelectedFilesByteForByteAndAsRinex()
         {
@@ -94,6 +103,22 @@ namespace PribeTro.Tests
             // Listed by size, the one-packet file comes first.
             Assert.Equal(new[] { "100%", "33%", "66%", "100%" }, rig.Ui(() => texts.Take(4).ToArray()));
             Rig.Until(() => rig.Ui(() => texts.LastOrDefault()) == "0%", 3000, "the bar back at 0%");
+
+            // Saved again with the wait box going (as after Radio settings): Yes overwrites the first
+            // file, No keeps the second; the box goes once the download ends.
+            typeof(Zalnolix).GetField("bWaitMsg", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(rig.Main, true);
+            foreach (string name in names)
+                File.WriteAllText(Path.Combine(save, name), "old");
+            from = rig.Messages().Count;
+            Menu("saveAsMDBToolStripMenuItem_Click", names);
+            Answer("Yes");
+            rig.WaitMessage("20240517_1200.mdb " + Resources.msgDownSuccess, from);
+            Answer("No");
+            Rig.Until(() => !Zalnolix.bCursor, 5000, "the download to end");
+            rig.Tick();
+            Assert.False(rig.Ui(() => Application.OpenForms.OfType<CYMessageBox>().Any(f => f.Visible)));
+            Assert.Equal(File.ReadAllBytes(Path.Combine(folder, "20240517_1200.mdb")), File.ReadAllBytes(Path.Combine(save, "20240517_1200.mdb")));
+            Assert.Equal("old", File.ReadAllText(Path.Combine(save, "20240517_0800.mdb")));
 
             string rinex = TempDir();
             Pick(rinex);
@@ -124,6 +149,9 @@ namespace PribeTro.Tests
                 Menu("selectAllToolStripMenuItem_Click", "DEL10010.24O");
                 Menu("deleteToolStripMenuItem_Click");
                 Assert.Empty(Directory.GetFiles(folder));
+                Assert.Empty(Rows());
+                // Sorting rebuilds the rows from the listing, which no longer holds the deleted files.
+                rig.Call(panel, "listView1_ColumnClick", null, new ColumnClickEventArgs(0));
                 Assert.Empty(Rows());
 
                 int from = rig.Messages().Count;
