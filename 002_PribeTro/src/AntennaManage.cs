@@ -31,6 +31,7 @@ namespace PribeTro
 
         private string strAnt = "";
         private string strRemoteAnt = "";
+        private ToolTip TP_Id = new ToolTip { ShowAlways = true };
         private System.ComponentModel.IContainer components = null;
 
         public AntennaManage()
@@ -162,9 +163,11 @@ namespace PribeTro
                 strAnt = strName.Substring(0, iRemote);
             }
             comboBoxAntName.Text = strName;
-            // Parameters are requested with the name as shown, suffix included. Fields 6 and 7
-            // hold the L1 and L2 vertical offsets, shown with four decimals.
-            String[] ParameterArray = InstruComm.ANT_GetParameters(strName, 1);
+            // Parameters are requested with the name without its suffix. Fields 6 and 7 hold the
+            // L1 and L2 vertical offsets, shown with four decimals.
+            String[] ParameterArray = InstruComm.ANT_GetParameters(strAnt, 1);
+            // A receiver that does not answer leaves the offsets as they were.
+            if (ParameterArray[6] == null || ParameterArray[7] == null) return;
             double doubleL1VerticalCenter = Zalnolix.StrToDouble(ParameterArray[6]);
             double doubleL2VerticalCenter = Zalnolix.StrToDouble(ParameterArray[7]);
             textBoxOffsetPhaseVL1.Text = doubleL1VerticalCenter.ToString("0.0000");
@@ -275,7 +278,6 @@ namespace PribeTro
 
         private void buttonApply_MouseEnter(object sender, EventArgs e)
         {
-            System.Windows.Forms.ToolTip TP_Id = new ToolTip { ShowAlways = true };
             TP_Id.SetToolTip(this.buttonApply, Properties.Resources.tipBtnApply);
         }
 

@@ -128,7 +128,16 @@ namespace PribeTro
             if (this.DownprogressBar.InvokeRequired)
             {
                 ThreadWork d = new ThreadWork(ThreadFunction);
-                this.Invoke(d, new object[] { j });
+                try
+                {
+                    this.Invoke(d, new object[] { j });
+                }
+                catch (InvalidOperationException) when (IsDisposed)
+                {
+                    // The form is gone (the program was closed during the download).
+                    bloop = false;
+                    fsMyfile.Close();
+                }
             }
             else
             {
@@ -184,6 +193,7 @@ namespace PribeTro
             if (strSavePath == "" )
             {
                 MessageBox.Show("Pls choose a path", "Message", MessageBoxButtons.OK);
+                Zalnolix.bCursor = false;
                 return;
             }
 
@@ -228,6 +238,13 @@ namespace PribeTro
             catch (System.IO.DirectoryNotFoundException)
             {
                 MessageBox.Show(PribeTro.Properties.Resources.msgPathNotFound, "Message", MessageBoxButtons.OK);
+                Zalnolix.bCursor = false;
+                return;
+            }
+            catch (Exception ex) when (ex is UnauthorizedAccessException || ex is IOException)
+            {
+                MessageBox.Show(ex.Message, "Message", MessageBoxButtons.OK);
+                Zalnolix.bCursor = false;
                 return;
             }
                 
@@ -367,10 +384,13 @@ namespace PribeTro
                             struInfo.Name = strName[i];
                             struInfo.Size = int.Parse(strSize[i]);
                             objstruFileInfo.Add(struInfo);
-                            listView1.Items.Add(strName[i]);
-                            listView1.Items[i].SubItems.Add(strSize[i]);
                         }
                         BubbleSort();
+                        for (int i = 0; i < FileNum; i++)
+                        {
+                            listView1.Items.Add(objstruFileInfo[i].Name);
+                            listView1.Items[i].SubItems.Add(objstruFileInfo[i].Size.ToString());
+                        }
                     }
                     else
                     {

@@ -152,15 +152,18 @@ namespace PribeTro
           
         }
         /// <summary>
-        /// A value shorter than two characters, such as "F" or an empty string, is replaced by "No"
-        /// and shown red; anything else is green.
+        /// A value shorter than two characters, such as "F" or an empty string, is replaced by "No",
+        /// marked "F" in its Tag for the end check, and shown red; anything else is green.
         /// </summary>
         private void SetColor(int i)
         {
             if (listView1.Items[i].SubItems[1].Text == null)
                 listView1.Items[i].SubItems[1].Text = "No";
             if (listView1.Items[i].SubItems[1].Text.Length < 2)
+            {
                 listView1.Items[i].SubItems[1].Text = "No";
+                listView1.Items[i].SubItems[1].Tag = "F";
+            }
             if (listView1.Items[i].SubItems[1].Text != "No")
                 listView1.Items[i].SubItems[1].ForeColor = System.Drawing.Color.Green;
             else
@@ -287,9 +290,9 @@ namespace PribeTro
                 t_delay.Enabled = false;
                 for (int i = 0; i < listView1.Items.Count; i++)
                 {
-                    // SetColor has already turned any one-character value into "No", so this
-                    // comparison against "F" reads the texts after that replacement.
-                    if (listView1.Items[i].SubItems[1].Text == "F")
+                    // SetColor has already turned any one-character value into "No" and left "F"
+                    // in its Tag.
+                    if ((listView1.Items[i].SubItems[1].Tag as string) == "F")
                     {
                         bflag = false;
                     }
@@ -322,11 +325,12 @@ namespace PribeTro
         private void t_loop_Tick(object sender, EventArgs e)
         {
             // A connection is acted on only while the form is visible; a disconnect clears the
-            // list even when hidden.
+            // list and stops a read under way even when hidden.
             if (this.Visible)
             {
                 if (Zalnolix.bConnectStatus && !bResponseConnect)
                 {
+                    listView1.Items.Clear();
                     iNum = 0;
                     bResponseConnect = true;
                     bResponseDisConnect = false;
@@ -342,6 +346,7 @@ namespace PribeTro
                 bResponseDisConnect = true;
                 bResponseConnect = false;
                 listView1.Items.Clear();
+                t_delay.Enabled = false;
             }
         }
 

@@ -959,7 +959,7 @@ namespace PribeTro
                 i++;
 
             } while (issue);
-            return issue;
+            return strTemp.Contains("Enter Channel Number");
         }
 
         /// <summary>
@@ -1151,7 +1151,7 @@ namespace PribeTro
             serialPort.WriteLine(str);
 
 
-            ReadComData(ref iRC, ref strRes);
+            if (!ReadComData(ref iRC, ref strRes)) return;
             Baudrate = GetBaudrate(int.Parse(strRes[4]));
             Parity = int.Parse(strRes[5]);
             Databits = int.Parse(strRes[6]);
@@ -1220,7 +1220,7 @@ namespace PribeTro
             strCheck = CheckSum(strTemp);
             str = "$" + strTemp + "*" + strCheck;
             serialPort.DiscardInBuffer();
-            serialPort.WriteLine("$PLEIS,INT,0*20\r\n");
+            serialPort.WriteLine(str + "\r\n");
             ReadComData(ref iRC, ref strRes);
         }
 
@@ -1325,7 +1325,7 @@ namespace PribeTro
             int iRC = 0;
             string[] strRes = new string[3];
             serialPort.DiscardInBuffer();
-            serialPort.WriteLine("$PLEIS,PPR,0*21");
+            serialPort.WriteLine("$PLEIS,PPR,0*21\r\n");
             ReadComData(ref iRC, ref strRes);
 
         }
@@ -1427,8 +1427,8 @@ namespace PribeTro
 
             serialPort.DiscardInBuffer();
             serialPort.WriteLine(str);
-            ReadComData(ref iRC, ref strRes);
-            return int.Parse(strRes[2]);
+            if (ReadComData(ref iRC, ref strRes)) return int.Parse(strRes[2]);
+            else return 100;
 
         }
         public void LOG_RawData(string strFreq, string strTimeLen, string strName)
@@ -2176,13 +2176,13 @@ namespace PribeTro
             serialPort.WriteLine(str);
 
             string[] strRes = new string[3];
-            ReadComData(ref iRC, ref strRes);
-            return int.Parse(strRes[2]);
+            if (ReadComData(ref iRC, ref strRes)) return int.Parse(strRes[2]);
+            else return 100;
         }
 
         /// <summary>
         /// Antenna names sit at fields 5, 7, 9 and so on. An 11-field reply gives (11 - 5) / 2 = 3
-        /// names.
+        /// names; no valid reply gives none.
         /// </summary>
         public string[] INF_GetAntList()
         {
@@ -2192,7 +2192,7 @@ namespace PribeTro
             string[] strRes = new string[256];
             ReadComData(ref iRC, ref strRes);
 
-            int iNum = (iRC - 5) / 2;
+            int iNum = Math.Max((iRC - 5) / 2, 0);
             string[] strAnt = new string[iNum];
 
             for (int i = 0; i < iNum; i++)
@@ -2228,8 +2228,8 @@ namespace PribeTro
             serialPort.DiscardInBuffer();
             serialPort.WriteLine("$PLEIS,AMG,1,0*25\r\n");
             string[] strRes = new string[3];
-            ReadComData(ref iRC, ref strRes);
-            return int.Parse(strRes[2]);
+            if (ReadComData(ref iRC, ref strRes)) return int.Parse(strRes[2]);
+            else return 100;
         }
 
         public int AMG_SetManually(string strName)
@@ -2244,8 +2244,8 @@ namespace PribeTro
             serialPort.WriteLine(str);
 
             string[] strRes = new string[3];
-            ReadComData(ref iRC, ref strRes);
-            return int.Parse(strRes[2]);
+            if (ReadComData(ref iRC, ref strRes)) return int.Parse(strRes[2]);
+            else return 100;
         }
 
         public int AMG_SetRemoteAnt(string strName, int iType)
@@ -2260,8 +2260,8 @@ namespace PribeTro
             serialPort.WriteLine(str);
 
             string[] strRes = new string[3];
-            ReadComData(ref iRC, ref strRes);
-            return int.Parse(strRes[2]);
+            if (ReadComData(ref iRC, ref strRes)) return int.Parse(strRes[2]);
+            else return 100;
         }
         public int AMG_SetAttachedAnt(string strName)
         {
@@ -2276,8 +2276,8 @@ namespace PribeTro
             serialPort.WriteLine(str);
 
             string[] strRes = new string[3];
-            ReadComData(ref iRC, ref strRes);
-            return int.Parse(strRes[2]);
+            if (ReadComData(ref iRC, ref strRes)) return int.Parse(strRes[2]);
+            else return 100;
         }
 
 
@@ -2333,8 +2333,8 @@ namespace PribeTro
 
             string[] strArr = new string[3];
             int iRC = 0;
-            ReadComData(ref iRC, ref strArr);
-            return int.Parse(strArr[2]);
+            if (ReadComData(ref iRC, ref strArr)) return int.Parse(strArr[2]);
+            else return 100;
         }
 
         /// <summary>

@@ -12,6 +12,7 @@ namespace PribeTro
         static extern IntPtr SetCursor(IntPtr hCursor);
         [DllImport("user32")]
         static extern IntPtr LoadCursorFromFile(String lpFileName);
+        static IntPtr wait, normal;
         protected override void WndProc(ref System.Windows.Forms.Message m)
         {
             switch (m.Msg)
@@ -22,17 +23,15 @@ namespace PribeTro
                     // Windows does not reset the cursor.
                     if (Zalnolix.bCursor)
                     {
-                        IntPtr wait;
                         // The cursor file is loaded by relative path, so it is looked up in the
-                        // current working directory each time the message arrives.
-                        wait = LoadCursorFromFile("busy_m.cur");
+                        // current working directory, until it has been loaded once.
+                        if (wait == IntPtr.Zero) wait = LoadCursorFromFile("busy_m.cur");
                         SetCursor(wait);
                         return;
                     }
                     else
                     {
-                        IntPtr normal;
-                        normal = LoadCursorFromFile("arrow_m.cur");
+                        if (normal == IntPtr.Zero) normal = LoadCursorFromFile("arrow_m.cur");
                         SetCursor(normal);
                         return;
                     }

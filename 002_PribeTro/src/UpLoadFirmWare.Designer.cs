@@ -44,6 +44,7 @@ namespace PribeTro
             // listBoxMsg
             // 
             this.listBoxMsg.Font = new System.Drawing.Font("Arial", 10.5F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.listBoxMsg.DrawMode = System.Windows.Forms.DrawMode.OwnerDrawFixed;
             this.listBoxMsg.FormattingEnabled = true;
             this.listBoxMsg.ItemHeight = 16;
             this.listBoxMsg.Location = new System.Drawing.Point(16, 56);

@@ -32,6 +32,7 @@ namespace PribeTro
         stru_msgInfo objmsgInfo = new stru_msgInfo();
         int iReboot = 2;
         private delegate void ThreadWork();
+        private ToolTip ttp = new ToolTip();
 
         public UpLoadFirmWare()
         {
@@ -142,10 +143,14 @@ namespace PribeTro
         private void listBoxMsg_DrawItem(object sender, DrawItemEventArgs e)
         {
             //画新内容    
+            if (e.Index < 0) return;
+            // The background shows which file is selected for the upgrade.
+            e.DrawBackground();
             string strtext = ((ListBox)sender).Items[e.Index].ToString();
             // Reads lmsgInfo at e.Index, so every list item needs a matching entry.
             System.Drawing.Brush b = new System.Drawing.SolidBrush(lmsgInfo[e.Index].msgColor);
             e.Graphics.DrawString(strtext, lmsgInfo[e.Index].msgFont, b, e.Bounds);
+            b.Dispose();
         }
 
         //定时轮询，根据通信状态刷新界面
@@ -204,6 +209,8 @@ namespace PribeTro
                         String[] file_name = new String[100];
                         string[] dir_name = new string[100];
                         int filecount = 0;
+                        listBoxMsg.Items.Clear();
+                        lmsgInfo.Clear();
                         // Lists at most 100 entries of the System folder into the fixed buffers;
                         // filecount reports how many were filled.
                         InstruComm.DIR_GetFileName(ref file_name, ref filecount, ref dir_name, strFirmwarePath, 4);
@@ -247,7 +254,6 @@ namespace PribeTro
 
         private void buttonUpGrade_MouseEnter(object sender, EventArgs e)
         {
-            ToolTip ttp = new ToolTip();
             ttp.ShowAlways = true;
             ttp.SetToolTip(this.buttonUpGrade, Resources.tipBtnUpgrade + ", " + Resources.msgZenithFirmwareName);
         }

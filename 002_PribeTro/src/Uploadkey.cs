@@ -32,6 +32,7 @@ namespace PribeTro
 
         public List<stru_msgInfo> lmsgInfo = new List<stru_msgInfo>();
         stru_msgInfo objmsgInfo = new stru_msgInfo();
+        ToolTip tip = new ToolTip();
 
         /// <summary>
         /// Filled by CheckFile on the worker thread and read by UpdateForm after the BeginInvoke
@@ -265,14 +266,15 @@ namespace PribeTro
         /// </summary>
         private void listBox1_DrawItem(object sender, DrawItemEventArgs e)
         {
+            if (e.Index < 0) return;
             string text = ((ListBox)sender).Items[e.Index].ToString();
             SolidBrush sb = new SolidBrush(lmsgInfo[e.Index].msgColor);
             e.Graphics.DrawString(text, lmsgInfo[e.Index].msgFont, sb, e.Bounds);
+            sb.Dispose();
         }
 
         private void buttonUpload_MouseEnter(object sender, EventArgs e)
         {
-            ToolTip tip = new ToolTip();
             tip.ShowAlways = true;
             tip.SetToolTip(this.buttonUpload, Properties.Resources.msgCardInserted);
 

@@ -450,6 +450,7 @@ namespace PribeTro
             Brush message = new SolidBrush(lmsgInfo[e.Index].msgColor);
 
             e.Graphics.DrawString(msg, lmsgInfo[e.Index].msgFont, message, e.Bounds);
+            message.Dispose();
         }
 
         private void buttonKeyUpload_Click(object sender, EventArgs e)

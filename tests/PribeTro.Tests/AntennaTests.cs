@@ -25,6 +25,7 @@ namespace PribeTro.Tests
         public void ListsAddsAppliesAndDeletesAntennas()
         {
             rig.Connected();
+            int seen = rig.LogCount;
             var ant = rig.Show<AntennaManage>("AntennaManage", "buttonAntenna_Click");
             ComboBox names = rig.Ui(() => Rig.Field<ComboBox>(ant, "comboBoxAntName"));
             CheckBox auto = rig.Ui(() => Rig.Field<CheckBox>(ant, "checkBoxAuto"));
@@ -72,6 +73,38 @@ namespace PribeTro.Tests
             Assert.Equal(Resources.msgDeleteSuccess, rig.Messages().Last());
             Assert.Equal(new[] { "LEIAX1202GG", "TRM55971.00" }, items());
             Assert.DoesNotContain("TEST1", ReceiverAntennas());
+            // Names go to the receiver without the "(Remote)" shown beside the one in use.
+            Assert.DoesNotContain(rig.Log(seen), l => l.Contains("(Remote)"));
+        }
+
+        [Fact]
+        public void SilentReceiverLeavesTheListEmpty()
+        {
+            rig.Connected();
+            var ant = rig.Show<AntennaManage>("AntennaManage", "buttonAntenna_Click");
+            ComboBox names = rig.Ui(() => Rig.Field<ComboBox>(ant, "comboBoxAntName"));
+            int errors = rig.Errors.Count;
+            try
+            {
+                rig.Receiver("silent", "OK silent");
+                rig.Ui(() =>
+                {
+                    // The page lists again on a fresh connection, and the receiver does not answer.
+                    typeof(AntennaManage).GetField("bResponseConnect", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(ant, false);
+                    rig.Call(ant, "t_loop_Tick", null, System.EventArgs.Empty);
+                });
+                Assert.Empty(rig.Ui(() => names.Items.Cast<object>().ToArray()));
+                Assert.Equal(errors, rig.Errors.Count);
+            }
+            finally
+            {
+                rig.Receiver("answer");
+                rig.Ui(() =>
+                {
+                    typeof(AntennaManage).GetField("bResponseConnect", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(ant, false);
+                    ant.Visible = false;
+                });
+            }
         }
 
         [Fact]

@@ -145,6 +145,12 @@ namespace PribeTro.Tests
                 File.WriteAllBytes(Path.Combine(folder, "DEL10020.24O"), new byte[20]);
                 List(1);
                 Assert.Equal(new[] { "DEL10010.24O 10", "DEL10020.24O 20" }, Rows().Select(r => string.Join(" ", r)));
+                // A silent receiver deletes nothing, and the rows stay.
+                rig.Receiver("silent", "OK silent");
+                Menu("deleteToolStripMenuItem_Click", "DEL10010.24O");
+                rig.Receiver("answer", "OK answer");
+                Assert.Equal(2, Rows().Count);
+                rig.Connected();
 
                 Menu("selectAllToolStripMenuItem_Click", "DEL10010.24O");
                 Menu("deleteToolStripMenuItem_Click");
@@ -163,6 +169,22 @@ namespace PribeTro.Tests
                 Directory.Delete(folder, true);
                 Directory.Move(aside, folder);
                 List(0);
+            }
+        }
+
+        [Fact]
+        public void SavePathProblemsAreToldAndLeaveTheButtonsUsable()
+        {
+            List(0);
+            string save = TempDir();
+            Directory.CreateDirectory(Path.Combine(save, "20240517_1200.mdb"));
+            // A missing folder, and a folder in the place of the file.
+            foreach (string path in new[] { Path.Combine(save, "missing"), save })
+            {
+                rig.Ui(() => Rig.Field<TextBox>(panel, "textBoxSavePath").Text = path);
+                Menu("saveAsMDBToolStripMenuItem_Click", "20240517_1200.mdb");
+                Answer("OK");
+                Rig.Until(() => !Zalnolix.bCursor, 2000, "the buttons for " + path);
             }
         }
     }

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Windows.Forms;
 using PribeTro.Properties;
@@ -69,6 +70,63 @@ namespace PribeTro.Tests
             {
                 // Answer first: hiding waits for a link poll that may have caught the silence, so
                 // the next rig.Connected() sees its outcome.
+                rig.Receiver("answer");
+                rig.Ui(() => info.Visible = false);
+            }
+        }
+
+        [Fact]
+        public void ReadRestartedByTheLinkStartsCleanReportsShortValuesAndStopsWhenTheLinkGoes()
+        {
+            rig.Connected();
+            var info = rig.Show<Information>("Information", "button_Information_Click");
+            ListView list = rig.Ui(() => Rig.Field<ListView>(info, "listView1"));
+            int errors = rig.Errors.Count;
+            try
+            {
+                Rig.Until(() => !Reading(info), 60000, "the panel's own read");
+                // The link goes and comes back while the panel is hidden.
+                rig.Ui(() => info.Visible = false);
+                rig.Receiver("silent", "OK silent");
+                rig.Tick();
+                rig.Call(info, "t_loop_Tick", null, EventArgs.Empty);
+                rig.Connected();
+                rig.Receiver("set gnssserial F", "OK set");
+                int from = rig.Messages().Count;
+                rig.Ui(() =>
+                {
+                    // Shown and pressed before the panel's loop has seen the link: the loop starts the
+                    // read afresh after the button's read has taken its first step.
+                    info.Visible = true;
+                    rig.Click(rig.Main, "button_Information_Click");
+                    rig.Call(info, "t_delay_Tick", null, EventArgs.Empty);
+                    rig.Call(info, "t_loop_Tick", null, EventArgs.Empty);
+                });
+                rig.WaitMessage(Resources.msgSomeInformationFailed, from, 60000);
+                var rows = rig.Ui(() => list.Items.Cast<ListViewItem>().Select(i => i.SubItems.Count + " " + i.SubItems[1].Text).ToArray());
+                Assert.Equal(14, rows.Length);
+                Assert.All(rows, r => Assert.StartsWith("2 ", r));
+                Assert.Equal("2 No", rows[2]);
+
+                rig.Receiver("set gnssserial GN987654", "OK set");
+                rig.Ui(() =>
+                {
+                    rig.Click(rig.Main, "button_Information_Click");
+                    rig.Call(info, "t_delay_Tick", null, EventArgs.Empty);
+                    // A message clears the busy cursor (as any message does), so the link watch
+                    // runs during the read and finds the receiver gone.
+                    Zalnolix.bCursor = false;
+                    rig.Receiver("silent", "OK silent");
+                    rig.Tick();
+                    rig.Call(info, "t_loop_Tick", null, EventArgs.Empty);
+                });
+                Assert.False(rig.Ui(() => Rig.Field<Timer>(info, "t_delay").Enabled));
+                Assert.Empty(rig.Ui(() => list.Items.Cast<ListViewItem>().ToArray()));
+                System.Threading.Thread.Sleep(1000);
+                Assert.Equal(errors, rig.Errors.Count);
+            }
+            finally
+            {
                 rig.Receiver("answer");
                 rig.Ui(() => info.Visible = false);
             }

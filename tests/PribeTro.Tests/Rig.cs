@@ -176,6 +176,14 @@ namespace PribeTro.Tests
             receiver.StandardInput.Flush();
         }
 
+        /// <summary>Makes the receiver stand-in fall silent, or set a value, and waits until it has.</summary>
+        public void Receiver(string line, string done)
+        {
+            int seen = LogCount;
+            Receiver(line);
+            Until(() => Log(seen).Any(l => l.StartsWith(done)), 5000, "the receiver's " + done);
+        }
+
         /// <summary>The line of the receiver stand-in's "state" output that starts with prefix.</summary>
         public string State(string prefix)
         {
