@@ -90,7 +90,7 @@ namespace PribeTro.Tests
                 rig.Ui(() =>
                 {
                     // The page lists again on a fresh connection, and the receiver does not answer.
-                    typeof(AntennaManage).GetField("bResponseConnect", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(ant, false);
+                    Rig.SetField(ant, "bResponseConnect", false);
                     rig.Call(ant, "t_loop_Tick", null, System.EventArgs.Empty);
                 });
                 Assert.Empty(rig.Ui(() => names.Items.Cast<object>().ToArray()));
@@ -101,7 +101,7 @@ namespace PribeTro.Tests
                 rig.Receiver("answer");
                 rig.Ui(() =>
                 {
-                    typeof(AntennaManage).GetField("bResponseConnect", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(ant, false);
+                    Rig.SetField(ant, "bResponseConnect", false);
                     ant.Visible = false;
                 });
             }

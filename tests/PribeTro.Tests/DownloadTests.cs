@@ -106,7 +106,7 @@ namespace PribeTro.Tests
 
             // Saved again with the wait box going (as after Radio settings): Yes overwrites the first
             // file, No keeps the second; the box goes once the download ends.
-            typeof(Zalnolix).GetField("bWaitMsg", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(rig.Main, true);
+            Rig.SetField(rig.Main, "bWaitMsg", true);
             foreach (string name in names)
                 File.WriteAllText(Path.Combine(save, name), "old");
             from = rig.Messages().Count;

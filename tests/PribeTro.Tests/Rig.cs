@@ -117,13 +117,24 @@ namespace PribeTro.Tests
             return Ui(() => target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args));
         }
 
-        public static T Field<T>(object target, string name)
+        private static FieldInfo FieldOf(object target, string name)
         {
             Type t = target.GetType();
             FieldInfo f = null;
             for (; f == null && t != null; t = t.BaseType)
                 f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-            return (T)f.GetValue(target);
+            return f;
+        }
+
+        public static T Field<T>(object target, string name)
+        {
+            return (T)FieldOf(target, name).GetValue(target);
+        }
+
+        /// <summary>Sets a form's (private) field, as the form's own code would.</summary>
+        public static void SetField(object target, string name, object value)
+        {
+            FieldOf(target, name).SetValue(target, value);
         }
 
         /// <summary>Clicks a handler with empty event arguments.</summary>
@@ -176,22 +187,20 @@ namespace PribeTro.Tests
             receiver.StandardInput.Flush();
         }
 
-        /// <summary>Makes the receiver stand-in fall silent, or set a value, and waits until it has.</summary>
-        public void Receiver(string line, string done)
+        /// <summary>Sends a line to the receiver stand-in and returns the first line it then logs that starts with done.</summary>
+        public string Receiver(string line, string done)
         {
             int seen = LogCount;
             Receiver(line);
-            Until(() => Log(seen).Any(l => l.StartsWith(done)), 5000, "the receiver's " + done);
+            string found = null;
+            Until(() => (found = Log(seen).FirstOrDefault(l => l.StartsWith(done))) != null, 5000, "the receiver's " + done);
+            return found;
         }
 
         /// <summary>The line of the receiver stand-in's "state" output that starts with prefix.</summary>
         public string State(string prefix)
         {
-            int seen = LogCount;
-            Receiver("state");
-            string line = null;
-            Until(() => (line = Log(seen).FirstOrDefault(l => l.StartsWith(prefix))) != null, 5000, "the receiver's state");
-            return line;
+            return Receiver("state", prefix);
         }
 
         /// <summary>One tick of the main window's link watch.</summary>

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using PribeTro.Properties;
@@ -26,7 +25,7 @@ namespace PribeTro.Tests
             var panel = rig.Show<Uploadkey>("Uploadkey", "buttonKeyUpload_Click");
             rig.Ui(() =>
             {
-                typeof(Uploadkey).GetField("strPathName", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(panel, path);
+                Rig.SetField(panel, "strPathName", path);
                 Rig.Field<TextBox>(panel, "textBoxFilePath").Text = path;
             });
             return panel;
