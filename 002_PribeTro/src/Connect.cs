@@ -89,7 +89,7 @@ namespace PribeTro
 
             InstruComm.Close();
             int iRC = InstruComm.Init(strPort, int.Parse(strBaud));
-            if (iRC == 0)
+            if (iRC == struRC_Type.RC_SUCCESS)
             {
                 xmlFun.SetValue(0, "SerialCom", strPort);
                 xmlFun.SetValue(0, "SerialBaud", strBaud);

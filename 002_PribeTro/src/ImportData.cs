@@ -374,7 +374,7 @@ namespace PribeTro
                     String[] strName = new String[100];
                     String[] strSize = new String[100];
                     int FileNum = 0;
-                    InstruComm.DIR_GetFileName(ref strName, ref FileNum, ref strSize, strDownPath, 4);
+                    InstruComm.DIR_GetFileName(ref strName, ref FileNum, ref strSize, strDownPath, (Int32)InstrumentComm.emDriverType.eDT_SD);
                     if (FileNum > 0)
                     {
 

@@ -76,7 +76,7 @@ namespace PribeTro
         ///
         public int Init(string PortName, int BaudRate)
         {
-            int iRC = 0;
+            int iRC = struRC_Type.RC_SUCCESS;
 
             try
             {
@@ -94,23 +94,23 @@ namespace PribeTro
             }
             catch (ArgumentException)
             {
-                iRC = 55;
+                iRC = struRC_Type.RC_PortInitialFailed;
             }
             catch (UnauthorizedAccessException)
             {
-                iRC = 52;
+                iRC = struRC_Type.RC_ACESSPORTFAILED;
             }
             catch (System.InvalidOperationException)
             {
-                iRC = 53;
+                iRC = struRC_Type.RC_PortInvalidOperation;
             }
             catch (System.IO.IOException)
             {
-                iRC = 54;
+                iRC = struRC_Type.RC_PortIOException;
             }
 
             // WriteLine refuses to send until this flag is set.
-            if (iRC == 0) Zalnolix.bSerialValid = true;
+            if (iRC == struRC_Type.RC_SUCCESS) Zalnolix.bSerialValid = true;
             return iRC;
         }
 
@@ -354,12 +354,12 @@ namespace PribeTro
             if (ReadComData(ref nLength, ref strInfo))
             {
                 sSerialNo = strInfo[2];
-                return 0;
+                return struRC_Type.RC_SUCCESS;
             }
             else
             {
                 sSerialNo = "Failed";
-                return 50;
+                return struRC_Type.RC_NODATA;
             }
         }
 
@@ -2701,16 +2701,16 @@ namespace PribeTro
                 case 12:
                     strErr = Properties.Resources.msgMsgNotAllowed;
                     break;
-                case 52:
+                case struRC_Type.RC_ACESSPORTFAILED:
                     strErr = Properties.Resources.msgAcessPortFailed;
                     break;
-                case 55:
+                case struRC_Type.RC_PortInitialFailed:
                     strErr = Properties.Resources.msgPortInitialFailed;
                     break;
-                case 54:
+                case struRC_Type.RC_PortIOException:
                     strErr = Properties.Resources.msgPortNotFind;
                     break;
-                case 53:
+                case struRC_Type.RC_PortInvalidOperation:
                     break;
             }
             return strErr;

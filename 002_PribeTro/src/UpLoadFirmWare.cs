@@ -213,7 +213,7 @@ namespace PribeTro
                         lmsgInfo.Clear();
                         // Lists at most 100 entries of the System folder into the fixed buffers;
                         // filecount reports how many were filled.
-                        InstruComm.DIR_GetFileName(ref file_name, ref filecount, ref dir_name, strFirmwarePath, 4);
+                        InstruComm.DIR_GetFileName(ref file_name, ref filecount, ref dir_name, strFirmwarePath, (Int32)InstrumentComm.emDriverType.eDT_SD);
                         if (filecount > 0)
                         {
                             for (int i = 0; i < filecount; i++)

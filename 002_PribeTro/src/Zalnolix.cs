@@ -391,7 +391,7 @@ namespace PribeTro
             int dwHRslt = InstruComm.Init(strPortSaved, iBaudrate); // 初始化接口并读取内存中的参数
             // 0 means Init succeeded. Polling starts only then; otherwise the user must connect
             // from the menu.
-            if (dwHRslt == 0)
+            if (dwHRslt == struRC_Type.RC_SUCCESS)
             {
 
                 t_loop.Enabled = true;
