@@ -23,42 +23,7 @@ namespace PribeTro
         /// Static, so handlers attached through any instance receive notifications raised by every
         /// instance.
         /// </summary>
-        private static FormExchangeDataeventhandler FormExchangeDataEvent;
-
-        /// <summary>
-        /// Lock-free subscription. The combined delegate is stored only if the field still holds
-        /// the value it was built from; otherwise the loop retries with the newer value, so
-        /// concurrent add or remove calls are not lost.
-        /// </summary>
-        public static event FormExchangeDataeventhandler FormExchangeData
-        {
-            add
-            {
-                FormExchangeDataeventhandler formExchangeDataEvent = FormExchangeDataEvent;
-                FormExchangeDataeventhandler comparand;
-
-                do
-                {
-                    comparand = formExchangeDataEvent;
-                    FormExchangeDataeventhandler value2 = (FormExchangeDataeventhandler)Delegate.Combine(comparand, value);
-                    formExchangeDataEvent = System.Threading.Interlocked.CompareExchange<FormExchangeDataeventhandler>(ref FormExchangeDataEvent, value2, comparand);
-                }
-                while (formExchangeDataEvent != comparand);
-            }
-            remove
-            {
-                FormExchangeDataeventhandler formExchangeDataEvent = FormExchangeDataEvent;
-                FormExchangeDataeventhandler comparand;
-
-                do
-                {
-                    comparand = formExchangeDataEvent;
-                    FormExchangeDataeventhandler value2 = (FormExchangeDataeventhandler)Delegate.Remove(comparand, value);
-                    formExchangeDataEvent = System.Threading.Interlocked.CompareExchange<FormExchangeDataeventhandler>(ref FormExchangeDataEvent, value2, comparand);
-                }
-                while (formExchangeDataEvent != comparand);
-            }
-        }
+        public static event FormExchangeDataeventhandler FormExchangeData;
 
         public static event FormExchangeDataeventhandler OpenPortNotify;
 
@@ -2561,7 +2526,7 @@ namespace PribeTro
         {
             FormExchangeDataeventargs arg;
             arg = new FormExchangeDataeventargs(ErrMsg, Status);
-            FormExchangeDataEvent(this, arg);
+            FormExchangeData(this, arg);
         }
 
         /// 
@@ -2575,7 +2540,7 @@ namespace PribeTro
             string strErr = GetReturnMsg(iRC);
             FormExchangeDataeventargs arg;
             arg = new FormExchangeDataeventargs(strDefined + " " + strErr, 1);
-            FormExchangeDataEvent(this, arg);
+            FormExchangeData(this, arg);
         }
 
         /// 
@@ -2588,7 +2553,7 @@ namespace PribeTro
             string strErr = GetReturnMsg(iRC);
             FormExchangeDataeventargs arg;
             arg = new FormExchangeDataeventargs(strErr, 1);
-            FormExchangeDataEvent(this, arg);
+            FormExchangeData(this, arg);
 
         }
 

@@ -19,7 +19,6 @@ namespace PribeTro
         public static bool bReboot = true;   //记录GPS是否正常启动
         public static bool bComma = false; //true:小数点表示法为","; false:小数点表示法为“.”  默认为false
         public static bool bSerialValid = false; //添加串口是否正常，true为正常
-        private static FormExchangeDataeventhandler c;
         //选顶子窗体中需要与主窗体交换的初始化
         private string strPortSaved = "";
         private int iBaudrate = 0;
@@ -74,47 +73,7 @@ namespace PribeTro
             return db;
         }
 
-        /// <summary>
-        /// Lock-free add and remove: CompareExchange swaps in the new delegate only if c is still
-        /// the one that was read. If another thread changed it in between, the loop rereads and
-        /// retries.
-        /// </summary>
-        static public event FormExchangeDataeventhandler NotifyInformation
-        {
-            add
-            {
-                FormExchangeDataeventhandler prvHandler;
-                FormExchangeDataeventhandler newHandler;
-                FormExchangeDataeventhandler curHandler = c;
-
-                do
-                {
-                    prvHandler = curHandler;
-                    newHandler = (FormExchangeDataeventhandler)
-                                      System.Delegate.Combine(prvHandler, value);
-                    curHandler = Interlocked.CompareExchange
-                                       (ref c, newHandler, prvHandler);
-                }
-                while (curHandler != prvHandler);
-            }
-            remove
-            {
-                FormExchangeDataeventhandler prvHandler;
-                FormExchangeDataeventhandler newHandler;
-                FormExchangeDataeventhandler curHandler = c;
-
-                do
-                {
-                    prvHandler = curHandler;
-                    // Removing the last handler leaves c null.
-                    newHandler = (FormExchangeDataeventhandler)
-                                         System.Delegate.Remove(prvHandler, value);
-                    curHandler = Interlocked.CompareExchange
-                                          (ref c, newHandler, prvHandler);
-                }
-                while (curHandler != prvHandler);
-            }
-        }
+        static public event FormExchangeDataeventhandler NotifyInformation;
 
         public delegate void MyInvoke(string str1, string str2);
 
@@ -196,10 +155,10 @@ namespace PribeTro
                         }
 
                         FormExchangeDataeventargs fed = new FormExchangeDataeventargs("", iVisible);
-                        // c is invoked without a null check, so a panel must have subscribed to
-                        // NotifyInformation before this button is pressed. iVisible is 0 if
+                        // NotifyInformation is invoked without a null check, so a panel must have
+                        // subscribed to it before this button is pressed. iVisible is 0 if
                         // Information was already shown, and 1 if this click showed it.
-                        c.Invoke(this, fed);//通知listbox COM2 complete
+                        NotifyInformation.Invoke(this, fed);//通知listbox COM2 complete
                     }
                     else
                         splitContainer2.Panel1.Controls[i].Visible = false;
