@@ -24,11 +24,10 @@ namespace PribeTro
             treeViewDir.Nodes.Clear();
             Int32 iDirNum = 0;
             string[] sName = new string[100];
-            string[] spath = new string[100];
-            string[] sFileType = new string[100];
+            string[] sSize = new string[100];
             // Only the first iDirNum entries are filled in; the arrays are sized for 100 names per
             // folder.
-            InstruComm.DIR_GetFileName(ref sName, ref iDirNum, ref sFileType, "", iType);
+            InstruComm.DIR_GetFileName(ref sName, ref iDirNum, ref sSize, "", iType);
             for (Int32 i = 0; i < iDirNum; i++)
             {
                 TreeNode Dir = new TreeNode(sName[i]);
@@ -46,10 +45,10 @@ namespace PribeTro
         {
             Int32 iDirNum = 0;
             string[] sName = new string[100];
-            string[] spath = new string[100];
+            string[] sSize = new string[100];
             // FullPath joins the node texts from the root with the tree's path separator, and that
             // string is the folder path sent to the receiver.
-            InstruComm.DIR_GetFileName(ref sName, ref iDirNum, ref spath, CurNode.FullPath, iType);
+            InstruComm.DIR_GetFileName(ref sName, ref iDirNum, ref sSize, CurNode.FullPath, iType);
             for (Int32 i = 0; i < iDirNum; i++)
             {
                 TreeNode Dir = new TreeNode(sName[i]);

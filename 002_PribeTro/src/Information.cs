@@ -178,13 +178,13 @@ namespace PribeTro
             switch (i)
             {
                 case 0:
-                    int a = InstruComm.INF_GetDeviceSerialNo(ref sDeviceSerialNo);
+                    int iRC = InstruComm.INF_GetDeviceSerialNo(ref sDeviceSerialNo);
                     listView1.Items.Add(PribeTro.Properties.Resources.DeviceSN);
                     listView1.Items[0].SubItems.Add(sDeviceSerialNo);
                     SetColor(0);
                     // A failed serial read stops the sequence here, leaving the remaining rows
                     // unread.
-                    if (a!=0)
+                    if (iRC != 0)
                     {
                         t_delay.Enabled = false;
                         InstruComm.CustomErrNotify(PribeTro.Properties.Resources.msgGetDeviceSerialNoFailed, 1);

@@ -908,7 +908,7 @@ namespace PribeTro
         public bool CodeVerify()
         {
             string strTemp = "";
-            bool issue = true;
+            bool bContinue = true;
             int i = 0;
             do
             {
@@ -918,12 +918,12 @@ namespace PribeTro
                 strTemp = serialPort.ReadExisting();
                 if (strTemp.Contains("Enter Channel Number"))
                 {
-                    issue = false;
+                    bContinue = false;
                 }
-                if (i == 3) issue = false;
+                if (i == 3) bContinue = false;
                 i++;
 
-            } while (issue);
+            } while (bContinue);
             return strTemp.Contains("Enter Channel Number");
         }
 

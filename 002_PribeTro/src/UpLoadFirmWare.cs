@@ -207,13 +207,13 @@ namespace PribeTro
                     else
                     {
                         String[] file_name = new String[100];
-                        string[] dir_name = new string[100];
+                        string[] file_size = new string[100];
                         int filecount = 0;
                         listBoxMsg.Items.Clear();
                         lmsgInfo.Clear();
                         // Lists at most 100 entries of the System folder into the fixed buffers;
                         // filecount reports how many were filled.
-                        InstruComm.DIR_GetFileName(ref file_name, ref filecount, ref dir_name, strFirmwarePath, (Int32)InstrumentComm.emDriverType.eDT_SD);
+                        InstruComm.DIR_GetFileName(ref file_name, ref filecount, ref file_size, strFirmwarePath, (Int32)InstrumentComm.emDriverType.eDT_SD);
                         if (filecount > 0)
                         {
                             for (int i = 0; i < filecount; i++)

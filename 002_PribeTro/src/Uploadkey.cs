@@ -111,9 +111,9 @@ namespace PribeTro
             }
             
             FileStream fscheck = new FileStream(strPathName, FileMode.Open,FileAccess.Read);
-            StreamReader sw = new StreamReader(fscheck);
-            string strCheckBuf = sw.ReadToEnd();
-            sw.Close();
+            StreamReader sr = new StreamReader(fscheck);
+            string strCheckBuf = sr.ReadToEnd();
+            sr.Close();
 
             fscheck.Close();
             // The file name must contain "L_" followed by the device serial number.

@@ -347,10 +347,10 @@ namespace PribeTro
             // int.Parse throws if SerialBaud is missing or not a number.
             iBaudrate = int.Parse(xmlFun.GetValue(0, "SerialBaud"));  //xml文件中保存的波特率
 
-            int dwHRslt = InstruComm.Init(strPortSaved, iBaudrate); // 初始化接口并读取内存中的参数
+            int iRC = InstruComm.Init(strPortSaved, iBaudrate); // 初始化接口并读取内存中的参数
             // 0 means Init succeeded. Polling starts only then; otherwise the user must connect
             // from the menu.
-            if (dwHRslt == struRC_Type.RC_SUCCESS)
+            if (iRC == struRC_Type.RC_SUCCESS)
             {
 
                 t_loop.Enabled = true;
@@ -358,7 +358,7 @@ namespace PribeTro
             }
             else
             {
-                InstruComm.ErrNotify(dwHRslt);
+                InstruComm.ErrNotify(iRC);
                 connectToolStripMenuItem.Enabled = true;
             }
 
@@ -582,7 +582,7 @@ namespace PribeTro
         protected override void WndProc(ref Message m)
         {
             string[] comlist;
-            bool bExisted;
+            bool bRemoved;
             int i;
 
             // 537 is WM_DEVICECHANGE (0x219), and 32772 and 32768 in WParam are
@@ -592,20 +592,20 @@ namespace PribeTro
             {
                 if (m.WParam.ToInt32() == 32772)//检测到一设备被拔掉
                 {
-                    // This starts true and is cleared if the saved port is still listed, so true
-                    // here means the port has gone. Names are compared case-insensitively.
-                    bExisted = true;
+                    // Cleared if the saved port is still listed. Names are compared
+                    // case-insensitively.
+                    bRemoved = true;
 
                     comlist = SerialPort.GetPortNames();    //获取系统当前存在的串口名
                     for (i = 0; i < comlist.Length; i++)
                     {
                         if (comlist[i].ToUpper() == strPortSaved.ToUpper())
                         {
-                            bExisted = false;
+                            bRemoved = false;
                         }
                     }
 
-                    if (bExisted)   //串口被删除
+                    if (bRemoved)   //串口被删除
                     {
                         bSerialValid = false;
 
