@@ -119,7 +119,7 @@ namespace PribeTro
                     bloop = false;
                     return;
                 }
-                ThreadFunction((int)(iSendPack));
+                ThreadFunction(iSendPack);
             }
         }
      
@@ -149,7 +149,7 @@ namespace PribeTro
                     fsMyfile.Write(byData, startIndex, iDatalen);
                     int DowntotalPercent = 100*iSendPack / iAllPackNum;
                     String tempStr = String.Format("{0,1}%", DowntotalPercent.ToString());
-                    this.DownprogressBar.Position = (DowntotalPercent);
+                    this.DownprogressBar.Position = DowntotalPercent;
                     this.DownprogressBar.Text = tempStr;
                     if (iSendPack == iAllPackNum)
                     {
@@ -330,8 +330,6 @@ namespace PribeTro
                 if (listView1.SelectedItems.Count > 0)
                 {
                     iFileSelectIndex = 0;
-                    System.Drawing.Point point = this.listView1.PointToClient(Cursor.Position);
-                    ListViewItem itemCur = this.listView1.HitTest(point).Item;
                     contextMenuStrip1.Show(MousePosition);
                 }
             }
@@ -490,7 +488,7 @@ namespace PribeTro
         
         private void listView1_ColumnClick(object sender, ColumnClickEventArgs e)
         {
-            int item = int.Parse(e.Column.ToString());
+            int item = e.Column;
             if (item == 0)
             {
                 this.listView1.Items.Clear();

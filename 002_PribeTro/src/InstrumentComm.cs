@@ -784,8 +784,6 @@ namespace PribeTro
             string strCheck;
             string[] strRes = new string[3];
             DPM_GetDeviceInfo(ref strRadio, ref strGSM);
-            strTemp = "";
-            strCheck = "";
             strTemp = "PLEIS,DPM,102," + strRadio + ",3";
             strCheck = CheckSum(strTemp);
             str = "$" + strTemp + "*" + strCheck + "\r\n";
@@ -806,8 +804,6 @@ namespace PribeTro
 
             DPM_GetDeviceInfo(ref strGSM, ref strRadio);
 
-            strTemp = "";
-            strCheck = "";
             strTemp = "PLEIS,DPM,102," + strRadio + ",2";
             strCheck = CheckSum(strTemp);
             str = "$" + strTemp + "*" + strCheck + "\r\n";
@@ -1179,8 +1175,6 @@ namespace PribeTro
             string strCheck;
             string strTemp;
             string[] strRes = new string[3];
-            strTemp = "";
-            str = "";
             strTemp = string.Format("PLEIS,RTK,0,1,3,9,1,,0,0,0,{0,1},{1,1},{2,1},3,0,1,0,0,0,10,15,4,0",sLongtitude, sLatitude, sHeight);
             strCheck = CheckSum(strTemp);
             str = "$" + strTemp + "*" + strCheck;
@@ -1236,8 +1230,6 @@ namespace PribeTro
             string strCheck;
             string strTemp;
             string[] strRes = new string[3];
-            strTemp = "";
-            str = "";
             strTemp = string.Format("PLEIS,PUR,{0,1}",GetFreqIndex(strFreq));
             strCheck = CheckSum(strTemp);
             str = "$" + strTemp + "*" + strCheck + "\r\n";
@@ -1274,9 +1266,6 @@ namespace PribeTro
             string strCheck;
             string strTemp;
             string[] strRes = new string[3];
-            strTemp = "";
-            str = "";
-
             strTemp = string.Format("PLEIS,PPR,1,{0,1}",strName);
             strCheck = CheckSum(strTemp);
             str = "$" + strTemp + "*" + strCheck + "\r\n";
@@ -1368,8 +1357,6 @@ namespace PribeTro
             string strCheck;
             string strTemp;
             string[] strRes = new string[3];
-            strTemp = "";
-
             strTemp = "PLEIS,CUT," + degree;
             strCheck = CheckSum(strTemp);
 

@@ -98,15 +98,15 @@ namespace PribeTro
             {
                 case 0:
                     TextColor = Color.Green;
-                    font_msg = new System.Drawing.Font("Arial", 10F, ((System.Drawing.FontStyle)(System.Drawing.FontStyle.Regular)));
+                    font_msg = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Regular);
                     break;
                 case 1:
                     TextColor = Color.Red;
-                    font_msg = new System.Drawing.Font("Arial", 10F, ((System.Drawing.FontStyle)(System.Drawing.FontStyle.Bold)));
+                    font_msg = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
                     break;
                 case 2:
                     TextColor = Color.Yellow;
-                    font_msg = new System.Drawing.Font("Arial", 10F, ((System.Drawing.FontStyle)(System.Drawing.FontStyle.Bold)));
+                    font_msg = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
                     break;
             }
 
