@@ -384,11 +384,7 @@ namespace PribeTro
                             objstruFileInfo.Add(struInfo);
                         }
                         BubbleSort();
-                        for (int i = 0; i < FileNum; i++)
-                        {
-                            listView1.Items.Add(objstruFileInfo[i].Name);
-                            listView1.Items[i].SubItems.Add(objstruFileInfo[i].Size.ToString());
-                        }
+                        ShowFileList();
                     }
                     else
                     {
@@ -486,6 +482,15 @@ namespace PribeTro
             }
         }
         
+        private void ShowFileList()
+        {
+            for (int i = 0; i < this.objstruFileInfo.Count; i++)
+            {
+                this.listView1.Items.Add(this.objstruFileInfo[i].Name);
+                this.listView1.Items[i].SubItems.Add(this.objstruFileInfo[i].Size.ToString());
+            }
+        }
+
         private void listView1_ColumnClick(object sender, ColumnClickEventArgs e)
         {
             int item = e.Column;
@@ -503,12 +508,7 @@ namespace PribeTro
                     this.objstruFileInfo.Reverse();
                 }
 
-                for (int i = 0; i < this.objstruFileInfo.Count; i++)
-                {
-
-                    this.listView1.Items.Add(this.objstruFileInfo[i].Name);
-                    this.listView1.Items[i].SubItems.Add(this.objstruFileInfo[i].Size.ToString());
-                }
+                ShowFileList();
             }
             if (item == 1)
             {
@@ -524,12 +524,7 @@ namespace PribeTro
                     this.objstruFileInfo.Reverse();
                 }
 
-                for (int i = 0; i < this.objstruFileInfo.Count; i++)
-                {
-
-                    this.listView1.Items.Add(this.objstruFileInfo[i].Name);
-                    this.listView1.Items[i].SubItems.Add(this.objstruFileInfo[i].Size.ToString());
-                }
+                ShowFileList();
             }
         }
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using Message = System.Windows.Forms.Message;
-using System.Threading;
 using System.IO.Ports;
 
 namespace PribeTro
